@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class GlobalController : MonoBehaviour {
+
+	public enum GameMode{LIGHT, DARK};
+	public static bool paused;
+
+	private static GlobalController cnt;
+	private GameMode mode;
+	private GameObject dark;
+	private AudioSource audio;
+
+	void Start () {
+		dark = GameObject.FindGameObjectWithTag("DarkGroup");
+		audio = GameObject.Find ("Global").GetComponent<AudioSource>();
+		setMode(GameMode.LIGHT);
+		GlobalController.cnt = this;
+	}
+
+	void Update () {
+		if (Input.GetKeyDown (KeyCode.Backspace)) {
+			Application.LoadLevel(Application.loadedLevelName);
+		}
+
+		if (Input.GetKeyDown (KeyCode.Space) && !GlobalController.paused) {
+			toggleGameMode ();
+		}
+		if(Input.GetKeyDown(KeyCode.Escape)){
+			Application.Quit();
+		}
+	}
+
+	void FixedUpdate(){
+		if (mode == GameMode.DARK) {
+			audio.pitch = Random.Range(0.9f, 0.96f);
+
+		}
+	}
+
+	public void setMode(GameMode mode){
+		this.mode = mode;
+		SpriteRenderer[] ds = dark.GetComponentsInChildren<SpriteRenderer>();
+		foreach (SpriteRenderer go in ds) {
+			go.enabled = GameMode.DARK == mode;
+		}
+		if(mode == GameMode.DARK){
+			audio.pitch = 0.94f;
+		} else {
+			audio.pitch = 1f;
+		}
+	}
+
+	public void toggleGameMode(){
+		setMode (isLight () ? GameMode.DARK : GameMode.LIGHT);
+	}
+
+	public GameMode getMode(){
+		return this.mode;
+	}
+
+	public static GameMode getStaticMode(){
+		if (cnt != null) {
+			return cnt.getMode();
+		} else {
+			return GameMode.LIGHT;
+		}
+	} 
+
+	public int getModeValue(){
+		return isLight ()? 1: -1;
+	}
+
+	public bool isLight(){
+		return this.mode == GameMode.LIGHT;
+	}
+
+	public bool isDark(){
+		return this.mode == GameMode.DARK;
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class IntroController : MonoBehaviour {
+	private int index;
+	private Transform title;
+	private Transform still1;
+	private Transform still2;
+	private Transform still3;
+	private Transform still4;
+
+	// Use this for initialization
+	void Start () {
+		title = GameObject.Find ("Title").transform;
+		still1 = GameObject.Find ("Still1").transform;
+		still2 = GameObject.Find ("Still2").transform;
+		still3 = GameObject.Find ("Still3").transform;
+		still4 = GameObject.Find ("Still4").transform;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (Input.GetKeyDown (KeyCode.Space)) {
+			if(index == 0){
+				this.index++;
+				this.transform.position = still1.position + new Vector3(0, 0, -10);
+			} else if(index == 1){
+				this.index++;
+				this.transform.position = still2.position + new Vector3(0, 0, -10);
+			} else if(index == 2){
+				this.index++;
+				this.transform.position = still3.position + new Vector3(0, 0, -10);
+			} else if(index == 3){
+				this.index++;
+				this.transform.position = still4.position + new Vector3(0, 0, -10);
+			}  else if(index == 4){
+				Application.LoadLevel(1);
+			}
+		}
+	}
+}
