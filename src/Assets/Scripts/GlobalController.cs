@@ -5,7 +5,7 @@ public class GlobalController : MonoBehaviour {
 	public enum GameMode{LIGHT, DARK};
 	public static bool paused;
 
-	private static GlobalController cnt;
+	private static GlobalController instance;
 	private GameMode mode;
 	private GameObject dark;
 	private AudioSource audio;
@@ -14,7 +14,7 @@ public class GlobalController : MonoBehaviour {
 		dark = GameObject.FindGameObjectWithTag("DarkGroup");
 		audio = GameObject.Find ("Global").GetComponent<AudioSource>();
 		setMode(GameMode.LIGHT);
-		GlobalController.cnt = this;
+		GlobalController.instance = this;
 	}
 
 	void Update () {
@@ -39,9 +39,8 @@ public class GlobalController : MonoBehaviour {
 
 	public void setMode(GameMode mode){
 		this.mode = mode;
-		SpriteRenderer[] ds = dark.GetComponentsInChildren<SpriteRenderer>();
-		foreach (SpriteRenderer go in ds) {
-			go.enabled = GameMode.DARK == mode;
+		foreach (SpriteRenderer sprite in dark.GetComponentsInChildren<SpriteRenderer>()) {
+			sprite.enabled = GameMode.DARK == mode;
 		}
 		if(mode == GameMode.DARK){
 			audio.pitch = 0.94f;
@@ -59,8 +58,8 @@ public class GlobalController : MonoBehaviour {
 	}
 
 	public static GameMode getStaticMode(){
-		if (cnt != null) {
-			return cnt.getMode();
+		if (instance != null) {
+			return instance.getMode();
 		} else {
 			return GameMode.LIGHT;
 		}
