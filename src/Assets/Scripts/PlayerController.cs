@@ -91,9 +91,9 @@ public class PlayerController : MonoBehaviour {
 
 	void jumpPlayer(){
 		if (Input.GetKey (KeyCode.W) && touchingBottom) {
-			float b = (this.transform.localScale.x - minScale)/(maxScale - minScale);
+			float scaleFraction = (this.transform.localScale.x - minScale)/(maxScale - minScale);
 			this.rigidbody2D.velocity = new Vector2(rigidbody2D.velocity.x, 0);
-			this.rigidbody2D.AddForce(Vector2.up * Mathf.Max(minJump, b*maxJump));
+			this.rigidbody2D.AddForce(Vector2.up * Mathf.Max(minJump, scaleFraction*maxJump));
 			this.anim.SetBool("grounded", false);
 
 			//sounds
